@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
-//loads each scene and plays it through the player loop, sending what the player, physics and the animator would
+//plays each scene as a player would, sending what physics and the animator would
 public static class Program
 {
     public static void Main()
@@ -15,44 +15,36 @@ public static class Program
 
         Load("Gallery");
         GameObject player = GameObject.Find("Player");
-        Show("cursor " + Cursor.lockState + ", ambience played: " + Played(GameObject.Find("Ambience")));
-        Hold("Vertical", 1, 1);
-        Show("walked 1 s: player at " + player.transform.position);
+        Show("cursor " + Cursor.lockState + ", ambience playing " + Get<AudioSource>("Ambience").isPlaying);
         Hold("Mouse X", 0.5625f, 0.25f);
-        Hold("Vertical", 1, 0.5f);
-        Show("turned, walked 0.5 s: player at " + player.transform.position + " facing " + Facing(player.transform));
+        Hold("Vertical", 1, 1);
+        Show("turned, walked 1 s: at " + player.transform.position + " facing " + Facing(player.transform));
         Hold("Mouse Y", 1, 0.25f);
-        Show("looked up: camera facing " + Facing(player.GetComponent<Player>().fpsCamera) + " (pitch stops at 55°)");
+        Show("looked up: camera facing " + Facing(player.GetComponent<Player>().fpsCamera));
         Press(KeyCode.T);
-        Show("T: player back at " + player.transform.position);
-
+        Show("T: back at " + player.transform.position);
         GameObject screen = GameObject.Find("Video Screen");
-        VideoPlayer video = screen.GetComponent<VideoPlayer>();
         foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
         {
             screen.SendMessage(message, player.GetComponent<Collider>());
             PlayerLoop.Run(4);
-            Show(message + " on the video screen: title " + screen.GetComponent<ShowVideoTitle>().videoTitle.color + ", sound muted " + video.GetDirectAudioMute(0));
+            Show(message + ": video title " + screen.GetComponent<ShowVideoTitle>().videoTitle.color + ", muted " + screen.GetComponent<VideoPlayer>().GetDirectAudioMute(0));
         }
-
-        GameObject projector = GameObject.Find("Projector");
+        ClickToRotate projector = Get<ClickToRotate>("Projector");
         Input.mousePosition = new Vector3(100, 100);
-        Input.PressMouse(projector);
+        Input.PressMouse(projector.gameObject);
         PlayerLoop.Frame();
         Input.mousePosition = new Vector3(500, 300);
         PlayerLoop.Frame();
         Input.ReleaseMouse();
-        Show("dragged the projector by (400, 200): facing " + Facing(projector.transform) + ", played " + Played(projector));
-
-        GameObject plinth = GameObject.Find("Plinth");
+        Show("dragged the projector: facing " + Facing(projector.transform) + ", played " + Played(projector.projectorOn) + " then " + Played(projector.projectorOff));
         for (int i = 0; i < 4; i++)
         {
-            Click(plinth);
-            Show("clicked the plinth: showing " + plinth.GetComponent<SelectObject>().currentObject.name);
+            Click(GameObject.Find("Plinth"));
+            Show("clicked the plinth: " + Get<SelectObject>("Plinth").currentObject.name);
         }
-
         Press(KeyCode.R);
-        Show("R: new player " + (GameObject.Find("Player") != player) + " at " + GameObject.Find("Player").transform.position);
+        Show("R: new player " + (GameObject.Find("Player") != player));
         Input.keysHeld.Add(KeyCode.Escape);
         PlayerLoop.Run(10);
         Input.keysHeld.Clear();
@@ -61,51 +53,45 @@ public static class Program
         Load("BallPit");
         player = GameObject.Find("Player");
         GameObject ball = GameObject.Find("Ball 1");
-        GameObject wall = GameObject.Find("Wall");
-        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = ball.GetComponent<Collider>() });
-        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = wall.GetComponent<Collider>() });
-        Show("player hit Ball 1 and the wall: ball velocity " + ball.GetComponent<Rigidbody>().velocity + ", played " + Played(player));
-        foreach (GameObject other in new[] { GameObject.Find("Ball 2"), wall, player })
+        foreach (string other in new[] { "Ball 1", "Wall" })
         {
-            ball.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
+            player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Get<Collider>(other) });
+            ball.SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find(other == "Wall" ? other : "Ball 2") });
         }
-        Show("Ball 1 hit Ball 2, the wall and the player: played " + Played(ball));
-        GameObject pit = GameObject.Find("Pit");
-        PitCollision goal = pit.GetComponent<PitCollision>();
+        Show("player hit Ball 1 and the wall: ball velocity " + ball.GetComponent<Rigidbody>().velocity + ", played " + Played(player.GetComponent<AudioSource>()) + "; Ball 1 hit Ball 2 and the wall: played " + Played(ball.GetComponent<AudioSource>()));
+        PitCollision goal = Get<PitCollision>("Pit");
         for (int i = 1; i <= 10; i++)
         {
-            pit.SendMessage("OnTriggerExit", GameObject.Find("Ball " + i).GetComponent<Collider>());
+            Send("Pit", "OnTriggerExit", Get<Collider>("Ball " + i));
         }
-        Show("ten balls left the pit: success shown " + goal.messageSuccess.activeSelf);
+        Show("ten balls left the pit: success " + goal.messageSuccess.activeSelf);
         PlayerLoop.Run(6);
-        pit.SendMessage("OnTriggerExit", player.GetComponent<Collider>());
-        Show("6 s later: success shown " + goal.messageSuccess.activeSelf + "; player left the pit: warning shown " + goal.messageWarning.activeSelf);
-        GameObject bounds = GameObject.Find("Out Of Bounds");
-        bounds.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
-        bounds.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-        Show("Ball 1 and the player went out of bounds: ball at " + ball.transform.position + ", player at " + player.transform.position);
+        Send("Pit", "OnTriggerExit", player.GetComponent<Collider>());
+        Show("6 s later: success " + goal.messageSuccess.activeSelf + "; player left: warning " + goal.messageWarning.activeSelf);
+        Send("Out Of Bounds", "OnTriggerEnter", ball.GetComponent<Collider>());
+        Show("now at " + ball.transform.position);
 
         Load("Shapes");
-        ChangeSpawner change = GameObject.Find("Spawner Control").GetComponent<ChangeSpawner>();
+        ChangeSpawner change = Get<ChangeSpawner>("Spawner Control");
         for (int i = 0; i < 2; i++)
         {
             PlayerLoop.Run(2.5f);
-            Show("active spawner " + change.spawners.Single(s => s.activeSelf).name + ", background " + GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite.name + ", music muted " + string.Join("/", change.spawners.Select(s => s.GetComponent<AudioSource>().mute)));
+            Show("active spawner " + change.spawners.Single(s => s.activeSelf).name + ", background " + Get<SpriteRenderer>("Background").sprite.name + ", music muted " + string.Join("/", change.spawners.Select(s => s.GetComponent<AudioSource>().mute)));
             Click(null);
-            Show("clicked: ban icon shown " + change.iconBan.gameObject.activeSelf);
             Click(null);
+            Show("clicked twice: ban icon " + change.iconBan.gameObject.activeSelf);
         }
-        foreach (RandomiseObject shape in UnityEngine.Object.FindObjectsOfType<RandomiseObject>())
+        RandomiseObject[] shapes = UnityEngine.Object.FindObjectsOfType<RandomiseObject>();
+        foreach (RandomiseObject shape in shapes)
         {
-            Show(shape.name + " at " + shape.transform.position + " scale " + shape.transform.localScale + " drag " + shape.GetComponent<Rigidbody2D>().drag.ToString("F2") + " colour " + shape.GetComponent<Renderer>().material.color);
+            Show(shape.name + " at " + shape.transform.position + " scale " + shape.transform.localScale + " drag " + shape.GetComponent<Rigidbody2D>().drag + " colour " + shape.GetComponent<Renderer>().material.color);
         }
-        GameObject landed = UnityEngine.Object.FindObjectsOfType<FadeObject>()[0].gameObject;
-        Material material = landed.GetComponent<Renderer>().material;
-        landed.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find("Ground") });
+        Material material = shapes[0].GetComponent<Renderer>().material;
+        shapes[0].gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find("Ground") });
         PlayerLoop.Run(1);
-        Show("the first shape touched the ground, 1 s later: colour " + material.color);
-        PlayerLoop.Run(1.1f);
-        Show("2.1 s later: shape gone " + (landed == null) + ", material gone " + (material == null));
+        Show("a shape landed, 1 s later: colour " + material.color);
+        PlayerLoop.Run(1);
+        Show("2 s later: gone " + (shapes[0] == null && material == null));
 
         Load("Ripples");
         GameObject dot = GameObject.Find("Dot");
@@ -113,21 +99,20 @@ public static class Program
         for (int i = 0; i < 2; i++)
         {
             Click(dot);
-            Show("clicked the dot: ripples at " + ripples.transform.position + ", animation " + ripples.GetComponent<Animator>().state + ", played " + Played(ripples) + ", dot shown " + dot.GetComponent<Renderer>().enabled);
+            Show("clicked the dot: ripples at " + ripples.transform.position + ", animation " + ripples.GetComponent<Animator>().state + ", played " + Played(ripples.GetComponent<AudioSource>()) + ", dot shown " + dot.GetComponent<Renderer>().enabled);
             PlayerLoop.Run(3);
-            Show("3 s later: dot shown " + dot.GetComponent<Renderer>().enabled + ", clickable " + dot.GetComponent<BoxCollider2D>().enabled);
         }
         ripples.SendMessage("CallChangePosition");
         PlayerLoop.Run(3);
-        Show("animation ended, 3 s later: dot at " + dot.transform.position + ", shown " + dot.GetComponent<Renderer>().enabled);
+        Show("animation ended, 3 s later: dot " + dot.GetComponent<Renderer>().enabled + " at " + dot.transform.position);
 
         Load("Memory");
-        InitialiseNotes game = GameObject.Find("Memory Game").GetComponent<InitialiseNotes>();
+        InitialiseNotes game = Get<InitialiseNotes>("Memory Game");
         Show("notes " + game.notes[0].GetComponent<SpriteRenderer>().color + ", buttons on " + game.notes[0].GetComponent<Button>().interactable);
         Press(KeyCode.Space);
         foreach (GameObject note in game.notes)
         {
-            Show("Space: lit " + string.Join(" ", game.notes.Where(n => !n.GetComponent<SpriteRenderer>().color.Equals(game.inactiveColor)).Select(n => n.name)) + ", played " + Played(note));
+            Show("Space: " + note.name + " lit " + note.GetComponent<SpriteRenderer>().color + ", played " + Played(note.GetComponent<AudioSource>()));
             PlayerLoop.Run(1.5f);
         }
         Press(KeyCode.Return);
@@ -139,7 +124,7 @@ public static class Program
         Show("clicked G: selection cleared " + (EventSystem.current.currentSelectedGameObject == null));
 
         Load("Playback");
-        TrackNotes tracker = GameObject.Find("Note Tracker").GetComponent<TrackNotes>();
+        TrackNotes tracker = Get<TrackNotes>("Note Tracker");
         PlayerLoop.Run(6);
         Show("instructions after 6 s: " + tracker.instructions.color);
         foreach (int i in new[] { 2, 0, 4, 4, 1, 3 })
@@ -148,12 +133,12 @@ public static class Program
         }
         for (float wait = 0; wait < 7; wait = wait == 0 ? 1.5f : wait + 1)
         {
-            Show((wait == 0 ? "clicked E C A A D, then G with the buttons off" : "playing back") + ": plays " + string.Join(" ", tracker.notes.Select(n => n.name + "×" + n.GetComponent<AudioSource>().played.Count)) + ", buttons on " + tracker.notes[3].GetComponent<Button>().interactable);
+            Show((wait == 0 ? "clicked E C A A D G" : "playing back") + ": plays " + string.Join(" ", tracker.notes.Select(n => n.name + "×" + n.GetComponent<AudioSource>().played.Count)) + ", buttons on " + tracker.notes[3].GetComponent<Button>().interactable);
             PlayerLoop.Run(wait == 0 ? 1.5f : 1);
         }
     }
 
-    //what the host's side does: load a scene and run its first frame, hold an axis, press a key, click
+    //the host's side: load a scene and run its first frame, hold an axis, press a key, click
     public static void Load(string scene)
     {
         Console.WriteLine("== " + scene);
@@ -181,9 +166,13 @@ public static class Program
         PlayerLoop.Frame();
     }
 
+    public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    public static void Send(string target, string message, object value = null) => GameObject.Find(target).SendMessage(message, value);
+
     static void Show(string state) => Console.WriteLine("   " + state);
 
-    static string Facing(Transform transform) => (transform.localRotation * Vector3.forward).ToString();
+    static string Facing(Transform transform) => transform.TransformVector(new Vector3(0, 0, 1)).ToString();
 
-    static string Played(GameObject owner) => string.Join(" + ", owner.GetComponents<AudioSource>().SelectMany(s => s.played).Select(p => p.clip.name + (p.volume == 1 ? "" : " at " + p.volume)));
+    static string Played(AudioSource source) => string.Join(" + ", source.played.Select(p => p.clip.name + (p.volume == 1 ? "" : " at " + p.volume)));
 }

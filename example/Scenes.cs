@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
-//the host's part of each scene: its objects, components and inspector fields, built in code
+//each scene's objects, components and inspector fields, built in code
 public static class Scenes
 {
     static readonly string[] noteNames = { "C", "D", "E", "G", "A" };
@@ -24,8 +24,7 @@ public static class Scenes
     public static void Gallery()
     {
         FirstPerson();
-        var screen = new GameObject("Video Screen");
-        screen.AddComponent<Collider>();
+        GameObject screen = Body("Video Screen");
         screen.AddComponent<VideoPlayer>().SetDirectAudioMute(0, true);
         screen.AddComponent<MuteVideo>();
         ShowVideoTitle title = screen.AddComponent<ShowVideoTitle>();
@@ -33,8 +32,7 @@ public static class Scenes
         title.visibleColor = new Color(1, 1, 1);
         title.hiddenColor = new Color(1, 1, 1, 0);
 
-        var projector = new GameObject("Projector");
-        projector.AddComponent<Collider>();
+        GameObject projector = Body("Projector");
         ClickToRotate rotate = projector.AddComponent<ClickToRotate>();
         rotate.projectorOn = Sound(projector, "projector on");
         rotate.projectorOff = Sound(projector, "projector off");
@@ -43,8 +41,7 @@ public static class Scenes
         Sound(ambience, "gallery ambience");
         ambience.AddComponent<PlayAudioOnStart>();
 
-        var plinth = new GameObject("Plinth");
-        plinth.AddComponent<Collider>();
+        GameObject plinth = Body("Plinth");
         SelectObject select = plinth.AddComponent<SelectObject>();
         select.objectList = new[] { new GameObject("Vase"), new GameObject("Bust"), new GameObject("Statue") };
         select.objectList[0].SetActive(false);
@@ -62,26 +59,22 @@ public static class Scenes
 
         for (int i = 1; i <= 10; i++)
         {
-            var ball = new GameObject("Ball " + i) { tag = "Ball" };
+            GameObject ball = Body("Ball " + i);
+            ball.tag = "Ball";
             ball.transform.position = new Vector3(i - 5, 1, 5);
-            ball.AddComponent<Collider>();
             ball.AddComponent<Rigidbody>();
             ball.AddComponent<AudioSource>();
             BallAudioManager sounds = ball.AddComponent<BallAudioManager>();
             sounds.ballHitAudio = new AudioClip { name = "ball on ball" };
             sounds.wallHitAudio = new AudioClip { name = "ball on wall" };
         }
-        new GameObject("Wall") { tag = "Wall" }.AddComponent<Collider>();
+        Body("Wall").tag = "Wall";
 
-        var pit = new GameObject("Pit");
-        pit.AddComponent<Collider>();
-        PitCollision goal = pit.AddComponent<PitCollision>();
+        PitCollision goal = Body("Pit").AddComponent<PitCollision>();
         goal.messageSuccess = new GameObject("Success Message");
         goal.messageWarning = new GameObject("Warning Message");
 
-        var bounds = new GameObject("Out Of Bounds");
-        bounds.AddComponent<Collider>();
-        bounds.AddComponent<ResetBall>();
+        Body("Out Of Bounds").AddComponent<ResetBall>();
     }
 
     public static void Shapes()
@@ -98,9 +91,7 @@ public static class Scenes
 
     public static void Ripples()
     {
-        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.transform.position = new Vector3(0, 0, -10);
-        camera.AddComponent<Camera>();
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 
         var ripples = new GameObject("Ripples");
         var dot = new GameObject("Dot");
@@ -131,7 +122,7 @@ public static class Scenes
         game.instructions = new GameObject("Instructions").AddComponent<TextMeshProUGUI>();
     }
 
-    //the player with its camera, and the keys that restart the scene (R) or put the player back (T)
+    //the player, its camera, and the keys to restart (R) or reset (T)
     static GameObject FirstPerson()
     {
         var player = new GameObject("Player") { tag = "Player" };
@@ -145,6 +136,14 @@ public static class Scenes
         return player;
     }
 
+    //an object with a collider
+    static GameObject Body(string name)
+    {
+        var body = new GameObject(name);
+        body.AddComponent<Collider>();
+        return body;
+    }
+
     static AudioSource Sound(GameObject owner, string clip)
     {
         AudioSource source = owner.AddComponent<AudioSource>();
@@ -152,7 +151,7 @@ public static class Scenes
         return source;
     }
 
-    //a spawner with its own music and gradient, and the shape it drops, kept out of the scene as a prefab
+    //a spawner with its music, its gradient and its shape, a prefab
     static GameObject Spawner(string name, bool canChangeColor, bool isAsymmetrical, SpriteRenderer background)
     {
         GameObject shape = GameObject.CreatePrefab(name.TrimEnd('s'));

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine (see README.md): its SceneManagement, EventSystems, UI, Video and
-// TMPro parts.
+// A plain stand-in for the Unity engine (see README.md): its SceneManagement, EventSystems, UI, Video, TMPro.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,36 +64,22 @@ namespace UnityEngine.Video
 {
     public class VideoPlayer : Behaviour
     {
-        readonly HashSet<ushort> muted = new HashSet<ushort>();
+        readonly Dictionary<ushort, bool> muted = new Dictionary<ushort, bool>();
 
-        public void SetDirectAudioMute(ushort trackIndex, bool mute)
-        {
-            if (mute)
-            {
-                muted.Add(trackIndex);
-            }
-            else
-            {
-                muted.Remove(trackIndex);
-            }
-        }
+        public void SetDirectAudioMute(ushort trackIndex, bool mute) => muted[trackIndex] = mute;
 
-        public bool GetDirectAudioMute(ushort trackIndex) => muted.Contains(trackIndex);
+        public bool GetDirectAudioMute(ushort trackIndex) => muted.GetValueOrDefault(trackIndex);
     }
 }
 
 namespace TMPro
 {
-    public class TMP_Text : Behaviour
+    public class TextMeshPro : Behaviour
     {
         public Color color = new Color(1, 1, 1);
     }
 
-    public class TextMeshPro : TMP_Text
-    {
-    }
-
-    public class TextMeshProUGUI : TMP_Text
+    public class TextMeshProUGUI : TextMeshPro
     {
     }
 }

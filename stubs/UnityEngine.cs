@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine (see README.md): objects, components, messages, coroutines and
-// the player loop, with only the members that src/ and the host's side call.
+// A plain stand-in for the Unity engine (see README.md): only the members that src/ and the host's side call,
+// doing what Unity does for them, plainly. No renderer, sound or physics: the host's side sends their messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,10 +37,7 @@ public class Object
         return copy;
     }
 
-    public static T[] FindObjectsOfType<T>() where T : Component
-    {
-        return GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToArray();
-    }
+    public static T[] FindObjectsOfType<T>() where T : Component => GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToArray();
 }
 
 public class GameObject : Object
@@ -69,8 +66,6 @@ public class GameObject : Object
     public static GameObject Find(string name) => all.FirstOrDefault(g => g.activeSelf && g.name == name);
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-    public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
     public T AddComponent<T>() where T : Component, new()
     {
@@ -184,7 +179,7 @@ public class WaitForSeconds
     }
 }
 
-//the host's side of Unity's player loop, run on the active scene
+//Unity's player loop, run by the host's side
 public static class PlayerLoop
 {
     internal class Routine
@@ -194,7 +189,7 @@ public static class PlayerLoop
         public int frame;
         public float time;
 
-        //runs to the next yield: null waits for the next frame, WaitForSeconds for its seconds of game time
+        //runs to the next yield: null waits a frame, WaitForSeconds its seconds of game time
         public void Step()
         {
             if (!steps.MoveNext())
@@ -210,7 +205,7 @@ public static class PlayerLoop
     internal static readonly List<Routine> routines = new List<Routine>();
     internal static readonly List<Object> doomed = new List<Object>();
 
-    //one frame: OnEnable and Start for new behaviours, Update, coroutines, what was destroyed, then the one-frame input cleared
+    //OnEnable and Start for new behaviours, Update, coroutines, then what was destroyed goes and one-frame input clears
     public static void Frame()
     {
         Time.frameCount++;
@@ -267,7 +262,7 @@ public static class PlayerLoop
 public static class Time
 {
     public static float time;
-    public static float deltaTime = 1f / 64;     //a power of two, so game time adds up exactly
+    public static float deltaTime = 1f / 64;     //so that game time adds up exactly
     public static int frameCount;
 }
 
@@ -289,12 +284,11 @@ public static class Input
 
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
 
-    //the left button goes down over the target, or over nothing: the target gets OnMouseDown only while its collider is enabled
+    //the left button goes down over the target (or nothing), which gets OnMouseDown only while its collider is enabled
     public static void PressMouse(GameObject target)
     {
         mouseDown = true;
-        bool hit = target != null && (target.GetComponent<Collider>()?.enabled == true || target.GetComponent<BoxCollider2D>()?.enabled == true);
-        pressed = hit ? target : null;
+        pressed = target?.GetComponent<Collider>()?.enabled == true ? target : null;
         pressed?.SendMessage("OnMouseDown");
     }
 
@@ -354,7 +348,215 @@ public enum ForceMode { Impulse }
 
 public class HeaderAttribute : Attribute
 {
-    public HeaderAttribute(string header)
+    public HeaderAttribute(string header) { }
+}
+
+public struct Vector2
+{
+    public float x, y;
+
+    public Vector2(float x, float y) => (this.x, this.y) = (x, y);
+
+    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
+}
+
+public struct Vector3
+{
+    public float x, y, z;
+
+    public static readonly Vector3 zero = new Vector3(0, 0, 0);
+
+    public Vector3(float x, float y, float z = 0) => (this.x, this.y, this.z) = (x, y, z);
+
+    public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+
+    public void Normalize()
     {
+        float length = magnitude;
+        this = length > 1e-5f ? this * (1 / length) : zero;
+    }
+
+    public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+    {
+        float length = vector.magnitude;
+        return length > maxLength ? vector * (maxLength / length) : vector;
+    }
+
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+
+    public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+}
+
+public struct Quaternion
+{
+    public float x, y, z, w;
+
+    public static readonly Quaternion identity = new Quaternion(0, 0, 0, 1);
+
+    public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
+
+    //degrees about z, then x, then y, as Unity applies them
+    public static Quaternion Euler(float x, float y, float z) => About(y, new Vector3(0, 1, 0)) * About(x, new Vector3(1, 0, 0)) * About(z, new Vector3(0, 0, 1));
+
+    static Quaternion About(float degrees, Vector3 axis)
+    {
+        double half = degrees * Math.PI / 360;
+        Vector3 v = axis * (float)Math.Sin(half);
+        return new Quaternion(v.x, v.y, v.z, (float)Math.Cos(half));
+    }
+
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
+        a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+        a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+        a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+        a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+
+    //v + 2w(u × v) + 2u × (u × v), u the quaternion's vector part
+    public static Vector3 operator *(Quaternion q, Vector3 v)
+    {
+        var u = new Vector3(q.x, q.y, q.z);
+        Vector3 t = Cross(u, v) * 2;
+        return v + t * q.w + Cross(u, t);
+    }
+
+    static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+}
+
+public struct Color
+{
+    public float r, g, b, a;
+
+    public Color(float r, float g, float b, float a = 1) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
+
+    public static Color Lerp(Color a, Color b, float t)
+    {
+        t = Mathf.Clamp(t, 0, 1);
+        return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+    }
+
+    public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+}
+
+public class AudioClip : Object
+{
+}
+
+public class Sprite : Object
+{
+}
+
+public class Material : Object
+{
+    public Color color = new Color(1, 1, 1);
+}
+
+//no sound device: what it played, and how loud, is kept in played
+public class AudioSource : Behaviour
+{
+    public AudioClip clip;
+    public bool mute;
+    public bool isPlaying { get; private set; }
+    public readonly List<(AudioClip clip, float volume)> played = new List<(AudioClip, float)>();
+
+    public void Play()
+    {
+        isPlaying = true;
+        played.Add((clip, 1));
+    }
+
+    public void Stop() => isPlaying = false;
+
+    public void PlayOneShot(AudioClip clip, float volumeScale = 1)
+    {
+        played.Add((clip, volumeScale));
+    }
+}
+
+//no animation clips: the state played is kept, and the host's side sends the clips' events
+public class Animator : Behaviour
+{
+    public string state;
+
+    public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
+}
+
+public class Renderer : Behaviour
+{
+    Material own;
+
+    //the renderer's own material, made on first use
+    public Material material => own ??= new Material();
+}
+
+public class SpriteRenderer : Renderer
+{
+    public Color color = new Color(1, 1, 1);
+    public Sprite sprite;
+}
+
+public class Collider : Behaviour
+{
+    public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
+}
+
+public class BoxCollider2D : Collider
+{
+}
+
+//moves by the motion it is given, a flat floor at y 0 standing for the ground
+public class CharacterController : Collider
+{
+    public void Move(Vector3 motion)
+    {
+        Vector3 position = transform.position + motion;
+        transform.position = new Vector3(position.x, Math.Max(position.y, 0), position.z);
+    }
+}
+
+//no solver: an impulse adds force / mass (1) to the velocity, and nothing moves the body by it
+public class Rigidbody : Component
+{
+    public Vector3 velocity;
+
+    public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) => velocity += force;
+}
+
+public class Rigidbody2D : Component
+{
+    public float drag;
+}
+
+//what the host's side sends with a collision or a controller's hit
+public class Collision
+{
+    public GameObject gameObject;
+}
+
+public class Collision2D
+{
+    public GameObject gameObject;
+}
+
+public class ControllerColliderHit
+{
+    public Collider collider;
+    public GameObject gameObject => collider.gameObject;
+}
+
+public class Camera : Behaviour
+{
+    public float orthographicSize = 5;
+
+    public static Camera main => GameObject.all.FirstOrDefault(g => g.tag == "MainCamera")?.GetComponent<Camera>();
+
+    //orthographic: the screen spans twice orthographicSize in height, centred on the camera
+    public Vector3 ScreenToWorldPoint(Vector3 position)
+    {
+        float height = orthographicSize;
+        float width = height * Screen.width / Screen.height;
+        Vector3 centre = transform.position;
+        return new Vector3(centre.x + (position.x / Screen.width * 2 - 1) * width, centre.y + (position.y / Screen.height * 2 - 1) * height, centre.z + position.z);
     }
 }
