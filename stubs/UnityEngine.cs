@@ -263,7 +263,7 @@ public static class Time
 {
     public static float time;
     public static float deltaTime = 1f / 64;     //so that game time adds up exactly
-    public static int frameCount;
+    internal static int frameCount;
 }
 
 //set by the host's side; keysDown and mouseDown last one frame
@@ -272,7 +272,7 @@ public static class Input
     public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
     public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
     public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-    public static bool mouseDown;
+    internal static bool mouseDown;
     public static Vector3 mousePosition;
     static GameObject pressed;
 
