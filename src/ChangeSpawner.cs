@@ -51,7 +51,7 @@ public class ChangeSpawner : MonoBehaviour
     {
         iconBan.gameObject.SetActive(true);
 
-        yield return new WaitForSeconds(clickDelay * 1f);
+        yield return new WaitForSeconds(clickDelay);
 
         iconBan.gameObject.SetActive(false);
     }
