@@ -42,8 +42,7 @@ public class Player : MonoBehaviour
         pitch -= Input.GetAxis("Mouse Y") * mouseSensitivity;
         pitch = Mathf.Clamp(pitch, -55f, 55f);
 
-        Quaternion fpsCamRotate = Quaternion.Euler(pitch, 0, 0);
-        fpsCamera.localRotation = fpsCamRotate;
+        fpsCamera.localRotation = Quaternion.Euler(pitch, 0, 0);
 
         if (Input.GetKey(KeyCode.Escape))
         {

@@ -22,8 +22,7 @@ public class RandomiseObject : MonoBehaviour
         rend = this.gameObject.GetComponent<Renderer>();
 
         //set a random drag for the object
-        float randomDrag = Random.Range(dragMin, dragMax);
-        rb.drag = randomDrag;
+        rb.drag = Random.Range(dragMin, dragMax);
 
         //if gameobject has been set to change colour
         if(canChangeColor == true)
